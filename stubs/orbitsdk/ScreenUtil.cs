@@ -1,5 +1,4 @@
-// Stand-in for the Java class com.galredex.orbitsdk.ScreenUtil, which is not to be had here: only
-// the members that the binding calls. A null Context throws, as Java's NullPointerException would.
+// Stand-in for the Java class com.galredex.orbitsdk.ScreenUtil: the members the binding calls.
 using System;
 using Android.Content;
 
